@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class AIsimple : MonoBehaviour
+{
+	public AIsimple()
+	{
+		lookAtDistance = 25f;
+		attackRange = 15f;
+		moveSpeed = 3f;
+		Damping = 6f;
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+		float num = Vector3.Distance(Target.position, transform.position);
+		if (!(num >= lookAtDistance))
+		{
+			GetComponent<Renderer>().material.color = Color.yellow;
+			LookAt();
+		}
+		// At exactly lookAtDistance neither colour is set, so the previous one stays.
+		if (!(num <= lookAtDistance))
+			GetComponent<Renderer>().material.color = Color.green;
+		// Checked last so red overrides yellow inside attackRange.
+		if (!(num >= attackRange))
+		{
+			GetComponent<Renderer>().material.color = Color.red;
+			Attack();
+		}
+	}
+
+	public virtual void LookAt()
+	{
+		Quaternion quaternion = Quaternion.LookRotation(Target.position - transform.position);
+		// Turns part of the remaining angle each frame: 6 × 1/60 = 0.1 at 60 fps.
+		transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * Damping);
+	}
+
+	public virtual void Attack()
+	{
+		transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
+	}
+
+	public virtual void Main()
+	{
+	}
+}
