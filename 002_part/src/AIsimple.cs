@@ -4,6 +4,12 @@ using UnityEngine;
 [Serializable]
 public partial class AIsimple : MonoBehaviour
 {
+	public Transform Target;
+	public float lookAtDistance;
+	public float attackRange;
+	public float moveSpeed;
+	public float Damping;
+
 	public AIsimple()
 	{
 		lookAtDistance = 25f;

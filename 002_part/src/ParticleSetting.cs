@@ -6,6 +6,13 @@ using Random = UnityEngine.Random;
 [Serializable]
 public partial class ParticleSetting : MonoBehaviour
 {
+	public float LightIntensityMult;
+	public float LifeTime;
+	public bool RandomRotation;
+	public Vector3 PositionOffset;
+	public GameObject SpawnEnd;
+	private float timetemp;
+
 	public ParticleSetting()
 	{
 		LightIntensityMult = -0.5f;

@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class bord : MonoBehaviour
 {
+	public int type;
+	private Camera cam;
+
 	public bord()
 	{
 	}
