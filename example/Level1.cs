@@ -15,6 +15,9 @@ public class Level1 {
 	public static Level1 Load () {
 		Application.levels = new[] { "menu", "level1", "level2", "level3", "level4", "level5" };
 		Application.LoadLevel(1);
+		Application.platform = RuntimePlatform.WindowsEditor;
+		Screen.width = 800;
+		Screen.height = 480;
 		Level1 level = new Level1();
 
 		GameObject main = Part("MainCamera", null, new Vector3(0, 0, -10));
@@ -68,6 +71,7 @@ public class Level1 {
 		for (int i = 0; i < 2; i++) {
 			GameObject destination = Part("Destination" + i, null, new Vector3(0, 30 * (i + 1), 0));
 			destination.tag = "destination";
+			destination.AddComponent<Collider>();
 			level.arrow.targets[i] = destination.transform;
 		}
 		level.hurdle = Part("Hurdle", null, new Vector3(0, 10, 0));
@@ -84,10 +88,10 @@ public class Level1 {
 		return car.wheels[i].GetComponent<WheelCollider>();
 	}
 
-	/// <summary>Runs frames of 0.05 s for the given time.</summary>
+	/// <summary>Runs frames of 0.1 s for the given time.</summary>
 	public static void Run (float seconds) {
-		for (float t = 0; t < seconds - 0.001f; t += 0.05f) {
-			Engine.Frame(0.05f);
+		for (float t = 0; t < seconds - 0.001f; t += 0.1f) {
+			Engine.Frame(0.1f);
 		}
 	}
 
