@@ -69,7 +69,7 @@ public class Level1 {
 		level.arrow = Part("Arrow", jeep, new Vector3(0, 1, 0)).AddComponent<LookAtTarget>();
 		level.arrow.targets = new Transform[2];
 		for (int i = 0; i < 2; i++) {
-			GameObject destination = Part("Destination" + i, null, new Vector3(0, 30 * (i + 1), 0));
+			GameObject destination = Part("Destination" + i, null, new Vector3(5 - 10 * i, 0, 20 * (i + 1)));
 			destination.tag = "destination";
 			destination.AddComponent<Collider>();
 			level.arrow.targets[i] = destination.transform;
@@ -82,6 +82,13 @@ public class Level1 {
 	/// <summary>Where the object shows on the screen, for the player's mouse or finger.</summary>
 	public Vector3 ScreenPoint (GameObject o) {
 		return camera.WorldToScreenPoint(o.transform.position);
+	}
+
+	/// <summary>The player's mouse over the object, held or let go, for one frame.</summary>
+	public void Mouse (GameObject o, bool held) {
+		Input.mousePosition = ScreenPoint(o);
+		Input.mouseHeld = held;
+		Engine.Frame(0.1f);
 	}
 
 	public WheelCollider Wheel (int i) {

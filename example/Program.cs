@@ -19,22 +19,22 @@ public static class Program {
 		Level1.Run(2f);
 		Step("   2 s later", "level dialog " + Shown(setup.levelDialogue) + ", countdown " + setup.timeText.text);
 
-		Mouse(level, car.GasPad, true);
+		level.Mouse(car.GasPad, true);
 		Level1.Run(0.4f);
 		Step("3. gas held", "rear motor torque " + level.Wheel(3).motorTorque + ", idle pitch " + car.carIdle_audio.pitch.ToString("0.00"));
 		level.Wheel(2).rpm = level.Wheel(3).rpm = 300;
 		Engine.Frame(0.1f);
 		Step("   wheels at 300 rpm", "speed " + car.currentSpeed);
-		Mouse(level, car.GasPad, false);
+		level.Mouse(car.GasPad, false);
 
-		Mouse(level, car.GearPad, true);
-		Mouse(level, car.GearPad, false);
-		Mouse(level, car.GasPad, true);
+		level.Mouse(car.GearPad, true);
+		level.Mouse(car.GearPad, false);
+		level.Mouse(car.GasPad, true);
 		Step("4. GearPad, then gas", "forward gear " + car.isForwardGear + ", rear motor torque " + level.Wheel(3).motorTorque);
-		Mouse(level, car.GasPad, false);
-		Mouse(level, car.BreakPad, true);
+		level.Mouse(car.GasPad, false);
+		level.Mouse(car.BreakPad, true);
 		Step("   BreakPad", "brake torque " + level.Wheel(0).brakeTorque + " " + level.Wheel(1).brakeTorque + " " + level.Wheel(2).brakeTorque + " " + level.Wheel(3).brakeTorque + ", rear motor torque " + level.Wheel(3).motorTorque);
-		Mouse(level, car.BreakPad, false);
+		level.Mouse(car.BreakPad, false);
 
 		float before = setup.timePassed;
 		car.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = level.hurdle });
@@ -51,13 +51,6 @@ public static class Program {
 		car.gameObject.SendMessage("OnTriggerEnter", level.arrow.targets[1].GetComponent<Collider>());
 		Level1.Run(0.3f);
 		Step("7. destination 2", "arrow count " + level.arrow.count + ", level finished " + setup.isLevelFinish + ", success dialog " + Shown(setup.successDialogue) + ", LevelOpen " + PlayerPrefs.GetInt("LevelOpen"));
-	}
-
-	/// <summary>The player's mouse over the pad, held or let go, for one frame.</summary>
-	static void Mouse (Level1 level, GameObject pad, bool held) {
-		Input.mousePosition = level.ScreenPoint(pad);
-		Input.mouseHeld = held;
-		Engine.Frame(0.1f);
 	}
 
 	static string Shown (GameObject o) {
