@@ -150,7 +150,7 @@ namespace UnityEngine {
 		/// <summary>The build list of level names, set by the host.</summary>
 		public static string[] levels = new string[0];
 		public static int loadedLevel { get; private set; }
-		public static string loadedLevelName { get { return loadedLevel < levels.Length ? levels[loadedLevel] : ""; } }
+		public static string loadedLevelName { get { return levels[loadedLevel]; } }
 
 		/// <summary>Records the level and empties the scene; the host lays the new level out.</summary>
 		public static void LoadLevel(int index) {

@@ -10,9 +10,8 @@ using System.Reflection;
 namespace UnityEngine {
 	public class Object {
 		internal bool destroyed;
-		string objectName;
 
-		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public virtual string name { get; set; }
 
 		/// <summary>A destroyed or missing object tests false, and equals null, as in Unity.</summary>
 		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
