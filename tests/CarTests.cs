@@ -13,7 +13,7 @@ public class CarTests {
 		car = level.car;
 	}
 
-	static Touch Finger (Level1 level, GameObject o, TouchPhase phase) {
+	Touch Finger (GameObject o, TouchPhase phase) {
 		return new Touch { position = level.ScreenPoint(o), phase = phase };
 	}
 
@@ -72,9 +72,9 @@ public class CarTests {
 		Application.platform = RuntimePlatform.Android;
 		Level1.Run(2.1f);
 		Assert.True(car.carIdle_audio.isPlaying);
-		Input.touches = new[] { Finger(level, car.GasPad, TouchPhase.Began), Finger(level, car.joystick, TouchPhase.Began) };
+		Input.touches = new[] { Finger(car.GasPad, TouchPhase.Began), Finger(car.joystick, TouchPhase.Began) };
 		Engine.Frame(0.1f);
-		Input.touches = new[] { Finger(level, car.GasPad, TouchPhase.Stationary) };
+		Input.touches = new[] { Finger(car.GasPad, TouchPhase.Stationary) };
 		Level1.Run(0.3f);
 		Assert.Equal(300, level.Wheel(3).motorTorque, 3);
 		Assert.Equal(car.joyReverse, car.joystick.GetComponent<SpriteRenderer>().sprite);
@@ -87,7 +87,7 @@ public class CarTests {
 	public void TwoFingersShiftAndDriveAtOnce () {
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		Engine.Frame(0.1f);
-		Input.touches = new[] { Finger(level, car.GearPad, TouchPhase.Began), Finger(level, car.GasPad, TouchPhase.Began) };
+		Input.touches = new[] { Finger(car.GearPad, TouchPhase.Began), Finger(car.GasPad, TouchPhase.Began) };
 		Engine.Frame(0.1f);
 		Assert.False(car.isForwardGear);
 		Assert.Equal(-300, level.Wheel(3).motorTorque, 3);
@@ -101,7 +101,7 @@ public class CarTests {
 		// Before the idle loop plays, only the platform check can release the gas.
 		Application.platform = platform;
 		Engine.Frame(0.1f);
-		Input.touches = new[] { Finger(level, car.GasPad, TouchPhase.Began) };
+		Input.touches = new[] { Finger(car.GasPad, TouchPhase.Began) };
 		Engine.Frame(0.1f);
 		Input.touches = new Touch[0];
 		Engine.Frame(0.1f);
