@@ -28,6 +28,7 @@ public class CarTests {
 		Assert.Equal(1.05f, car.carIdle_audio.pitch, 3);
 		level.Mouse(car.GasPad, false);
 		Assert.Equal(0, level.Wheel(3).motorTorque);
+		Assert.Equal(10, level.Wheel(3).brakeTorque);
 		Assert.Equal(1.03f, car.carIdle_audio.pitch, 3);
 	}
 
@@ -127,6 +128,9 @@ public class CarTests {
 		Level1.Run(2f);
 		Assert.True(car.carIdle_audio.isPlaying);
 		Assert.Equal(300, level.Wheel(0).motorTorque, 3);
+		level.Mouse(level.hurdle, false);
+		level.Mouse(car.BreakPad, true);
+		Assert.Equal(0, level.Wheel(0).motorTorque);
 	}
 
 	[Fact]

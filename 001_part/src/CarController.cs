@@ -425,21 +425,23 @@ public int i;
 			GetCollider(0).steerAngle = steer ;
 			GetCollider(1).steerAngle = steer ;
 			
-			// Any brake input zeroes the rear motor torque for this frame.
+			// Any brake input zeroes the motor torque for this frame.
 			if(brake > 0) {
 				
 				GetCollider(0).brakeTorque = brake ;
 				GetCollider(1).brakeTorque = brake ;
 				GetCollider(2).brakeTorque = brake ;
 				GetCollider(3).brakeTorque = brake ;
+				GetCollider(0).motorTorque = 0;
+				GetCollider(1).motorTorque = 0;
 				GetCollider(2).motorTorque = 0;
 				GetCollider(3).motorTorque = 0;
 			}
 			else {
 				GetCollider(0).brakeTorque = 0 ;
 				GetCollider(1).brakeTorque = 0 ;
-				GetCollider(2).brakeTorque = 0;
-				GetCollider(3).brakeTorque = 0;
+				GetCollider(2).brakeTorque = apply_gas ? 0 : deacclerationSpeed;
+				GetCollider(3).brakeTorque = apply_gas ? 0 : deacclerationSpeed;
 				
 				GetCollider(2).motorTorque = power ;
 				GetCollider(3).motorTorque = power ;
