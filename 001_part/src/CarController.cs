@@ -514,6 +514,8 @@ public int i;
 		GetCollider(1).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(2).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(3).brakeTorque = rigidbody.mass * 0.9f;
+		GetCollider(0).motorTorque = 0;
+		GetCollider(1).motorTorque = 0;
 		GetCollider(2).motorTorque = 0;
 		GetCollider(3).motorTorque = 0;
 		
