@@ -117,25 +117,25 @@ public int i;
 
 		// The z from WorldToScreenPoint keeps the pad's depth through the round trip, so only its
 		// x moves to a fixed offset from the right screen edge.
-		Vector3 cityThrowWorldPos = hcamera.WorldToScreenPoint(GasPad.transform.position);
-		cityThrowWorldPos.x = Screen.width - Utils.getX(70f);
-		Vector3 npos = hcamera.ScreenToWorldPoint(cityThrowWorldPos);
-		GasPad.transform.position = npos;
+		Vector3 padScreenPos = hcamera.WorldToScreenPoint(GasPad.transform.position);
+		padScreenPos.x = Screen.width - Utils.getX(70f);
+		Vector3 padWorldPos = hcamera.ScreenToWorldPoint(padScreenPos);
+		GasPad.transform.position = padWorldPos;
 
-		cityThrowWorldPos = hcamera.WorldToScreenPoint(BreakPad.transform.position);
-		cityThrowWorldPos.x = Screen.width - Utils.getX(180f);
-		npos = hcamera.ScreenToWorldPoint(cityThrowWorldPos);
-		BreakPad.transform.position = npos;
+		padScreenPos = hcamera.WorldToScreenPoint(BreakPad.transform.position);
+		padScreenPos.x = Screen.width - Utils.getX(180f);
+		padWorldPos = hcamera.ScreenToWorldPoint(padScreenPos);
+		BreakPad.transform.position = padWorldPos;
 
-		cityThrowWorldPos = hcamera.WorldToScreenPoint(GearPad.transform.position);
-		cityThrowWorldPos.x = Screen.width - Utils.getX(80f);
-		npos = hcamera.ScreenToWorldPoint(cityThrowWorldPos);
-		GearPad.transform.position = npos;
+		padScreenPos = hcamera.WorldToScreenPoint(GearPad.transform.position);
+		padScreenPos.x = Screen.width - Utils.getX(80f);
+		padWorldPos = hcamera.ScreenToWorldPoint(padScreenPos);
+		GearPad.transform.position = padWorldPos;
 		// With the default "steer" value of 15 this gives 270 / 15 = 18.
 		divider = 270f / PlayerPrefs.GetInt ("steer", 15);
 		
 		// A missing key reads as 0, so four-wheel drive is off by default.
-		isFourWheelDrive = PlayerPrefs.GetInt ("fourwheeldrive") == 1 ? true : false;
+		isFourWheelDrive = PlayerPrefs.GetInt ("fourwheeldrive") == 1;
 
 		
 		/*Start*/
@@ -420,7 +420,7 @@ public int i;
 				brake = (rigidbody.mass * 0.05f);
 			}
 			
-			power = power*enginePower*1;
+			power = power*enginePower;
 			
 			GetCollider(0).steerAngle = steer ;
 			GetCollider(1).steerAngle = steer ;
