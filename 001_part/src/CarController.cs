@@ -48,7 +48,7 @@ public class CarController :MonoBehaviour {
 	bool reachedMaxRotation;
 	bool isMouseUp;
 
-	int platform;
+	RuntimePlatform platform;
 	RaycastHit hitt;
 public int i;
 	RaycastHit hit,hit2;
@@ -107,9 +107,9 @@ public int i;
 		isjoystickup = true;
 		apply_gas = false;
 		apply_brakes = false;
-		// Stored as the raw enum number. Values 0 and 7 take the mouse branch in Update, and every
-		// other value takes the touch branch.
-		platform = (int)Application.platform;
+		// The two editors take the mouse branch in Update, and every other platform takes the touch
+		// branch.
+		platform = Application.platform;
 		
 		carscript = (CarController)transform.GetComponent("CarController");
 		
@@ -204,9 +204,9 @@ public int i;
 			Touch touch;
 			int fingerCount = Input.touchCount;
 			if(fingerCount==0) {
-				// On these two platform values, lifting every finger releases gas and brake even
-				// if no Ended phase landed on a pad.
-				if (platform == 11  || platform ==8 ) {
+				// On Android and iPhone, lifting every finger releases gas and brake even if no
+				// Ended phase landed on a pad.
+				if (platform == RuntimePlatform.Android  || platform ==RuntimePlatform.IPhonePlayer ) {
 					power = 0;
 					brake = 0;
 					apply_brakes = false;
@@ -215,7 +215,7 @@ public int i;
 			}
 
 			touchDown = false;
-			if(platform == 0  || platform ==7) {
+			if(platform == RuntimePlatform.OSXEditor  || platform ==RuntimePlatform.WindowsEditor) {
 				
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				
