@@ -11,7 +11,7 @@ public partial class ParticleSetting : MonoBehaviour
 	public bool RandomRotation;
 	public Vector3 PositionOffset;
 	public GameObject SpawnEnd;
-	private float timetemp;
+	private float startTime;
 
 	public ParticleSetting()
 	{
@@ -22,39 +22,30 @@ public partial class ParticleSetting : MonoBehaviour
 	public virtual void Start()
 	{
 		// Update destroys the object once LifeTime seconds have passed since this.
-		timetemp = Time.time;
+		startTime = Time.time;
 		gameObject.transform.position = gameObject.transform.position + PositionOffset;
 		if (RandomRotation)
 		{
-			float x = Random.rotation.x;
 			Quaternion rotation = gameObject.transform.rotation;
-			float num;
-			Quaternion quaternion;
-			float y;
-			Quaternion quaternion2;
-			float z;
-			Quaternion quaternion3;
-			rotation.x = (z = x);
-			gameObject.transform.rotation = (quaternion3 = rotation);
-			num = Random.rotation.y;
-			quaternion = gameObject.transform.rotation;
-			quaternion.y = (y = num);
-			gameObject.transform.rotation = (quaternion2 = quaternion);
-			float num2 = Random.rotation.z;
-			Quaternion rotation2 = gameObject.transform.rotation;
-			rotation2.z = (y = num2);
-			gameObject.transform.rotation = (quaternion2 = rotation2);
+			rotation.x = Random.rotation.x;
+			gameObject.transform.rotation = rotation;
+			rotation = gameObject.transform.rotation;
+			rotation.y = Random.rotation.y;
+			gameObject.transform.rotation = rotation;
+			rotation = gameObject.transform.rotation;
+			rotation.z = Random.rotation.z;
+			gameObject.transform.rotation = rotation;
 		}
 	}
 
 	public virtual void Update()
 	{
 		// Destroy takes effect at the end of the frame, so the light still fades this frame.
-		if (!(Time.time <= timetemp + LifeTime))
+		if (!(Time.time <= startTime + LifeTime))
 		{
 			if (SpawnEnd)
 			{
-				GameObject original = (GameObject)Object.Instantiate(SpawnEnd, transform.position, transform.rotation);
+				Object.Instantiate(SpawnEnd, transform.position, transform.rotation);
 			}
 			Object.Destroy(gameObject);
 		}
