@@ -24,17 +24,17 @@ public partial class AIsimple : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float num = Vector3.Distance(Target.position, transform.position);
-		if (!(num >= lookAtDistance))
+		float distance = Vector3.Distance(Target.position, transform.position);
+		if (distance < lookAtDistance)
 		{
 			GetComponent<Renderer>().material.color = Color.yellow;
 			LookAt();
 		}
 		// At exactly lookAtDistance neither colour is set, so the previous one stays.
-		if (!(num <= lookAtDistance))
+		if (distance > lookAtDistance)
 			GetComponent<Renderer>().material.color = Color.green;
 		// Checked last so red overrides yellow inside attackRange.
-		if (!(num >= attackRange))
+		if (distance < attackRange)
 		{
 			GetComponent<Renderer>().material.color = Color.red;
 			Attack();
@@ -43,9 +43,9 @@ public partial class AIsimple : MonoBehaviour
 
 	public virtual void LookAt()
 	{
-		Quaternion quaternion = Quaternion.LookRotation(Target.position - transform.position);
+		Quaternion targetRotation = Quaternion.LookRotation(Target.position - transform.position);
 		// Turns part of the remaining angle each frame: 6 × 1/60 = 0.1 at 60 fps.
-		transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * Damping);
+		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * Damping);
 	}
 
 	public virtual void Attack()

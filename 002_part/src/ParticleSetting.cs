@@ -41,7 +41,7 @@ public partial class ParticleSetting : MonoBehaviour
 	public virtual void Update()
 	{
 		// Destroy takes effect at the end of the frame, so the light still fades this frame.
-		if (!(Time.time <= startTime + LifeTime))
+		if (Time.time > startTime + LifeTime)
 		{
 			if (SpawnEnd)
 			{
