@@ -46,10 +46,10 @@ public class HeliPlay : MonoBehaviour
 		GameObject.Find ("MainCamera").GetComponent<GameSetup> ().isCrashed = true;
 	}
 
-	private IEnumerator DestroyDelay(float delayTime,GameObject colInfo){
+	private IEnumerator DestroyDelay(float delayTime,GameObject target){
 		
 		yield return new WaitForSeconds(delayTime);
 		
-		Destroy (colInfo);
+		Destroy (target);
 	}
 }
