@@ -7,10 +7,6 @@ public partial class bord : MonoBehaviour
 	public int type;
 	private Camera cam;
 
-	public bord()
-	{
-	}
-
 	public virtual void Start()
 	{
 		cam = GameObject.FindGameObjectWithTag("MainCamera").camera;
